@@ -8,6 +8,354 @@ namespace AxLansaLio
     
     
     /// <summary>
+    /// Windows Forms host of the viewer control. The CLSID is an invented, fixed value that stands in
+    /// for the installed control's, whose type library is not at hand. Every forwarded member
+    /// throws AxHost.InvalidActiveXStateException while the control is not created.
+    /// </summary>
+    [System.Windows.Forms.AxHost.ClsidAttribute("{5d8a3c0e-7b41-4f2a-9e63-1c0b7a2d4e03}")]
+    [System.ComponentModel.DesignTimeVisibleAttribute(true)]
+    public class AxRenvoLix : System.Windows.Forms.AxHost {
+        
+        private LansaLio.IRenvoLix ocx;
+        
+        private AxRenvoLixEventMulticaster eventMulticaster;
+        
+        private System.Windows.Forms.AxHost.ConnectionPointCookie cookie;
+        
+        public AxRenvoLix() : 
+                base("5d8a3c0e-7b41-4f2a-9e63-1c0b7a2d4e03") {
+        }
+        
+        public virtual int BackgroundColor {
+            get {
+                return this.Ocx("BackgroundColor", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).BackgroundColor;
+            }
+            set {
+                this.Ocx("BackgroundColor", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).BackgroundColor = value;
+            }
+        }
+        
+        public virtual string ToolbarConfiguration {
+            get {
+                return this.Ocx("ToolbarConfiguration", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).ToolbarConfiguration;
+            }
+            set {
+                this.Ocx("ToolbarConfiguration", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).ToolbarConfiguration = value;
+            }
+        }
+        
+        public virtual int Popups {
+            get {
+                return this.Ocx("Popups", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).Popups;
+            }
+            set {
+                this.Ocx("Popups", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).Popups = value;
+            }
+        }
+        
+        public virtual bool AutoStart {
+            get {
+                return this.Ocx("AutoStart", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).AutoStart;
+            }
+            set {
+                this.Ocx("AutoStart", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).AutoStart = value;
+            }
+        }
+        
+        public virtual bool StretchToFit {
+            get {
+                return this.Ocx("StretchToFit", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).StretchToFit;
+            }
+            set {
+                this.Ocx("StretchToFit", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).StretchToFit = value;
+            }
+        }
+        
+        public virtual bool EnableContextMenu {
+            get {
+                return this.Ocx("EnableContextMenu", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).EnableContextMenu;
+            }
+            set {
+                this.Ocx("EnableContextMenu", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).EnableContextMenu = value;
+            }
+        }
+        
+        public virtual bool MaintainAspectRatio {
+            get {
+                return this.Ocx("MaintainAspectRatio", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).MaintainAspectRatio;
+            }
+            set {
+                this.Ocx("MaintainAspectRatio", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).MaintainAspectRatio = value;
+            }
+        }
+        
+        public virtual bool EnableReconnect {
+            get {
+                return this.Ocx("EnableReconnect", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).EnableReconnect;
+            }
+            set {
+                this.Ocx("EnableReconnect", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).EnableReconnect = value;
+            }
+        }
+        
+        public virtual int VideoRenderer {
+            get {
+                return this.Ocx("VideoRenderer", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).VideoRenderer;
+            }
+            set {
+                this.Ocx("VideoRenderer", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).VideoRenderer = value;
+            }
+        }
+        
+        public virtual int H264VideoDecodingMode {
+            get {
+                return this.Ocx("H264VideoDecodingMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).H264VideoDecodingMode;
+            }
+            set {
+                this.Ocx("H264VideoDecodingMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).H264VideoDecodingMode = value;
+            }
+        }
+        
+        public virtual int MPEG4VideoDecodingMode {
+            get {
+                return this.Ocx("MPEG4VideoDecodingMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).MPEG4VideoDecodingMode;
+            }
+            set {
+                this.Ocx("MPEG4VideoDecodingMode", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).MPEG4VideoDecodingMode = value;
+            }
+        }
+        
+        public virtual bool SynchronizeUsingRTCP {
+            get {
+                return this.Ocx("SynchronizeUsingRTCP", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).SynchronizeUsingRTCP;
+            }
+            set {
+                this.Ocx("SynchronizeUsingRTCP", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).SynchronizeUsingRTCP = value;
+            }
+        }
+        
+        public virtual int H264RTPDelay {
+            get {
+                return this.Ocx("H264RTPDelay", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).H264RTPDelay;
+            }
+            set {
+                this.Ocx("H264RTPDelay", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).H264RTPDelay = value;
+            }
+        }
+        
+        public virtual int H265RTPDelay {
+            get {
+                return this.Ocx("H265RTPDelay", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).H265RTPDelay;
+            }
+            set {
+                this.Ocx("H265RTPDelay", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).H265RTPDelay = value;
+            }
+        }
+        
+        public virtual string MediaURL {
+            get {
+                return this.Ocx("MediaURL", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).MediaURL;
+            }
+            set {
+                this.Ocx("MediaURL", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).MediaURL = value;
+            }
+        }
+        
+        public virtual bool FullScreen {
+            get {
+                return this.Ocx("FullScreen", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet).FullScreen;
+            }
+            set {
+                this.Ocx("FullScreen", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet).FullScreen = value;
+            }
+        }
+        
+        public event _IRenvoLixEvents_OnErrorEventHandler OnError;
+        
+        public event System.EventHandler OnNewImage;
+        
+        public new event _IRenvoLixEvents_OnClickEventHandler OnClick;
+        
+        public new event _IRenvoLixEvents_OnDoubleClickEventHandler OnDoubleClick;
+        
+        public new event _IRenvoLixEvents_OnMouseDownEventHandler OnMouseDown;
+        
+        public new event _IRenvoLixEvents_OnMouseUpEventHandler OnMouseUp;
+        
+        public new event _IRenvoLixEvents_OnMouseMoveEventHandler OnMouseMove;
+        
+        public event _IRenvoLixEvents_OnStatusChangeEventHandler OnStatusChange;
+        
+        public event _IRenvoLixEvents_OnJoyDownEventHandler OnJoyDown;
+        
+        public event _IRenvoLixEvents_OnJoyUpEventHandler OnJoyUp;
+        
+        public new event _IRenvoLixEvents_OnMouseWheelEventHandler OnMouseWheel;
+        
+        public event _IRenvoLixEvents_OnUserWindowChangedEventHandler OnUserWindowChanged;
+        
+        public event _IRenvoLixEvents_OnUserObjectChangedEventHandler OnUserObjectChanged;
+        
+        public new event _IRenvoLixEvents_OnKeyDownEventHandler OnKeyDown;
+        
+        public new event _IRenvoLixEvents_OnKeyUpEventHandler OnKeyUp;
+        
+        public event _IRenvoLixEvents_OnNewVideoSizeEventHandler OnNewVideoSize;
+        
+        public event _IRenvoLixEvents_OnEndOfStreamEventHandler OnEndOfStream;
+        
+        public event _IRenvoLixEvents_OnStreamInfoEventHandler OnStreamInfo;
+        
+        public virtual void Play() {
+            this.Ocx("Play", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke).Play();
+        }
+        
+        public virtual void Stop() {
+            this.Ocx("Stop", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke).Stop();
+        }
+        
+        private LansaLio.IRenvoLix Ocx(string memberName, System.Windows.Forms.AxHost.ActiveXInvokeKind kind) {
+            if ((this.ocx == null)) {
+                throw new System.Windows.Forms.AxHost.InvalidActiveXStateException(memberName, kind);
+            }
+            return this.ocx;
+        }
+        
+        protected override void CreateSink() {
+            try {
+                this.eventMulticaster = new AxRenvoLixEventMulticaster(this);
+                this.cookie = new System.Windows.Forms.AxHost.ConnectionPointCookie(this.ocx, this.eventMulticaster, typeof(LansaLio._IRenvoLixEvents));
+            }
+            catch (System.Exception ) {
+            }
+        }
+        
+        protected override void DetachSink() {
+            try {
+                this.cookie.Disconnect();
+            }
+            catch (System.Exception ) {
+            }
+        }
+        
+        protected override void AttachInterfaces() {
+            try {
+                this.ocx = ((LansaLio.IRenvoLix)(this.GetOcx()));
+            }
+            catch (System.Exception ) {
+            }
+        }
+        
+        internal void RaiseOnOnError(object sender, _IRenvoLixEvents_OnErrorEvent e) {
+            if ((this.OnError != null)) {
+                this.OnError(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnNewImage(object sender, System.EventArgs e) {
+            if ((this.OnNewImage != null)) {
+                this.OnNewImage(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnClick(object sender, _IRenvoLixEvents_OnClickEvent e) {
+            if ((this.OnClick != null)) {
+                this.OnClick(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnDoubleClick(object sender, _IRenvoLixEvents_OnDoubleClickEvent e) {
+            if ((this.OnDoubleClick != null)) {
+                this.OnDoubleClick(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnMouseDown(object sender, _IRenvoLixEvents_OnMouseDownEvent e) {
+            if ((this.OnMouseDown != null)) {
+                this.OnMouseDown(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnMouseUp(object sender, _IRenvoLixEvents_OnMouseUpEvent e) {
+            if ((this.OnMouseUp != null)) {
+                this.OnMouseUp(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnMouseMove(object sender, _IRenvoLixEvents_OnMouseMoveEvent e) {
+            if ((this.OnMouseMove != null)) {
+                this.OnMouseMove(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnStatusChange(object sender, _IRenvoLixEvents_OnStatusChangeEvent e) {
+            if ((this.OnStatusChange != null)) {
+                this.OnStatusChange(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnJoyDown(object sender, _IRenvoLixEvents_OnJoyDownEvent e) {
+            if ((this.OnJoyDown != null)) {
+                this.OnJoyDown(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnJoyUp(object sender, _IRenvoLixEvents_OnJoyUpEvent e) {
+            if ((this.OnJoyUp != null)) {
+                this.OnJoyUp(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnMouseWheel(object sender, _IRenvoLixEvents_OnMouseWheelEvent e) {
+            if ((this.OnMouseWheel != null)) {
+                this.OnMouseWheel(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnUserWindowChanged(object sender, _IRenvoLixEvents_OnUserWindowChangedEvent e) {
+            if ((this.OnUserWindowChanged != null)) {
+                this.OnUserWindowChanged(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnUserObjectChanged(object sender, _IRenvoLixEvents_OnUserObjectChangedEvent e) {
+            if ((this.OnUserObjectChanged != null)) {
+                this.OnUserObjectChanged(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnKeyDown(object sender, _IRenvoLixEvents_OnKeyDownEvent e) {
+            if ((this.OnKeyDown != null)) {
+                this.OnKeyDown(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnKeyUp(object sender, _IRenvoLixEvents_OnKeyUpEvent e) {
+            if ((this.OnKeyUp != null)) {
+                this.OnKeyUp(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnNewVideoSize(object sender, _IRenvoLixEvents_OnNewVideoSizeEvent e) {
+            if ((this.OnNewVideoSize != null)) {
+                this.OnNewVideoSize(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnEndOfStream(object sender, _IRenvoLixEvents_OnEndOfStreamEvent e) {
+            if ((this.OnEndOfStream != null)) {
+                this.OnEndOfStream(sender, e);
+            }
+        }
+        
+        internal void RaiseOnOnStreamInfo(object sender, _IRenvoLixEvents_OnStreamInfoEvent e) {
+            if ((this.OnStreamInfo != null)) {
+                this.OnStreamInfo(sender, e);
+            }
+        }
+    }
+    
+    /// <summary>
     /// The payload classes below only hold data. Their public fields are set straight from the
     /// callback arguments, with no range, null or consistency checks. Each callback builds a new
     /// instance, so a handler that keeps a reference never sees it changed by a later event. A
@@ -403,10 +751,10 @@ namespace AxLansaLio
         }
         
         /// <summary>
-        /// The only callbacks that send a value back: the out parameter tells the caller whether
+        /// The only callbacks that send a value back: the ref parameter tells the caller whether
         /// the host consumed the key.
         /// </summary>
-        public virtual void OnKeyDown(uint keyCode, int flags, out bool handled) {
+        public virtual void OnKeyDown(uint keyCode, int flags, ref bool handled) {
             _IRenvoLixEvents_OnKeyDownEvent e = new _IRenvoLixEvents_OnKeyDownEvent(keyCode, flags);
             parent.RaiseOnOnKeyDown(parent, e);
             // Read only after every handler has run. Moved above the raise call, it would always
@@ -418,7 +766,7 @@ namespace AxLansaLio
         /// <summary>
         /// Same steps as OnKeyDown: raise first, then return whatever handled holds.
         /// </summary>
-        public virtual void OnKeyUp(uint keyCode, int flags, out bool handled) {
+        public virtual void OnKeyUp(uint keyCode, int flags, ref bool handled) {
             _IRenvoLixEvents_OnKeyUpEvent e = new _IRenvoLixEvents_OnKeyUpEvent(keyCode, flags);
             parent.RaiseOnOnKeyUp(parent, e);
             handled = e.handled;
