@@ -30,6 +30,26 @@ namespace AxisMetadataMonitor
 
         public event MetaSampleDelegate OnMetaSample;
 
+        public MediaParser()
+        {
+            connectionWorker = new BackgroundWorker();
+            connectionWorker.WorkerReportsProgress = true;
+            connectionWorker.WorkerSupportsCancellation = true;
+            connectionWorker.DoWork += connectionWorker_DoWork;
+            connectionWorker.ProgressChanged += connectionWorker_ProgressChanged;
+            connectionWorker.RunWorkerCompleted += connectionWorker_RunWorkerCompleted;
+
+            // The parser is created on an MTA thread, like every other call to it.
+            mediaParser = (AxisMediaParser)Util.MTAThreadExecuter.Execute((object argument) =>
+            {
+                AxisMediaParser parser = new AxisMediaParser();
+                parser.OnError += mediaParser_OnError;
+                parser.OnMetaDataSample += mediaParser_OnMetaDataSample;
+
+                return parser;
+            }, null);
+        }
+
         public void BeginConnection(string url)
         {
             // Only one connection attempt may run at a time; a second call while the worker is
@@ -255,9 +275,10 @@ namespace AxisMetadataMonitor
 
             if (mediaParser != null)
             {
-                // Every runtime reference to the COM object is released at once, and the field is
+                // Every runtime reference to a COM object is released at once, and the field is
                 // cleared so later calls skip the parser.
-                Marshal.FinalReleaseComObject(mediaParser);
+                if (Marshal.IsComObject(mediaParser))
+                    Marshal.FinalReleaseComObject(mediaParser);
                 mediaParser = null;
             }
         }

@@ -211,6 +211,8 @@ namespace AxisMetadataMonitor.UI
             this.uriBuilder.Path = "axis-media/media.amp";
 
             this.uriBuilder.Query = "video=0&audio=0";
+
+            this.isUriValid = true;
         }
 
         bool ValidateHostname(string hostName)
