@@ -73,14 +73,18 @@ public class MonitorTests
         using (var helper = new CaptureUriHelper())
         {
             TextBox host = Find<TextBox>(helper, "hostTextBox");
+            host.Text = " cam";
+            Find<CheckBox>(helper, "eventsCheckBox").Checked = true;
+            Assert.Equal(Color.MistyRose, host.BackColor);
+            Assert.Equal("rtsp://0.0.0.0/axis-media/media.amp?video=0&audio=0&event=on", helper.CurrentUri);
+
             host.Text = "localhost";
-            Assert.Equal("rtsp://localhost/axis-media/media.amp?video=0&audio=0", helper.CurrentUri);
+            Assert.Equal(eventAddress, helper.CurrentUri);
 
             host.Text = "no host";
             Assert.Equal(Color.MistyRose, host.BackColor);
             Assert.Equal("localhost", helper.CurrentHost);
 
-            Find<CheckBox>(helper, "eventsCheckBox").Checked = true;
             Find<CheckBox>(helper, "ptzCheckBox").Checked = true;
             Find<CheckBox>(helper, "analyticsCheckBox").Checked = true;
             Assert.Equal(eventAddress + "&ptz=all&analytics=polygon", helper.CurrentUri);
@@ -146,11 +150,14 @@ public class MonitorTests
     {
         var window = new MainWindow();
         window.Show();
+        Label status = Find<Label>(window, "statusLabel");
+        Find<Button>(window, "videoButton").PerformClick();
+        Assert.Equal("Error: Invalid Capture URI", status.Text);
+
         Find<ComboBox>(window, "uriComboBox").Text = "rtsp://localhost/axis-media/media.amp?video=0&audio=0&eventtopic=tns1:VideoSource/MotionAlarm";
         Find<Button>(window, "startButton").PerformClick();
 
         ListBox elements = Find<ListBox>(window, "elementsListBox");
-        Label status = Find<Label>(window, "statusLabel");
         Assert.True(WaitFor(() => elements.Items.Count >= 2 && status.Text == "Running"));
         var first = (MetadataStreamElement)elements.Items[0];
         var second = (MetadataStreamElement)elements.Items[1];
@@ -162,6 +169,15 @@ public class MonitorTests
         Assert.InRange(first.CaptureTime - first.Timestamp, TimeSpan.Zero, TimeSpan.FromMilliseconds(1));
         Assert.Equal((second.Timestamp - first.Timestamp).TotalSeconds, second.TimeOffset);
 
+        Find<Button>(window, "stopButton").PerformClick();
+        Assert.True(WaitFor(() => status.Text == "Idle"));
+
+        PropertyGrid grid = Find<PropertyGrid>(window, "propertyGrid");
+        elements.SelectedIndex = 0;
+        Assert.Same(first, grid.SelectedObject);
+        Find<Button>(window, "startButton").PerformClick();
+        Assert.Null(grid.SelectedObject);
+        Assert.True(WaitFor(() => status.Text == "Running"));
         Find<Button>(window, "stopButton").PerformClick();
         Assert.True(WaitFor(() => status.Text == "Idle"));
         window.Close();

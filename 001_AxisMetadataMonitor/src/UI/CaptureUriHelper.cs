@@ -207,7 +207,7 @@ namespace AxisMetadataMonitor.UI
             this.uriBuilder = new UriBuilder();
             this.uriBuilder.Scheme = "rtsp";
             
-            this.uriBuilder.Host = (this.hostTextBox.Text.Length > 0) ? this.hostTextBox.Text : templateIpAddress;
+            this.uriBuilder.Host = (this.hostTextBox.Text.Length > 0 && this.ValidateHostname(this.hostTextBox.Text)) ? this.hostTextBox.Text : templateIpAddress;
             this.uriBuilder.Path = "axis-media/media.amp";
 
             this.uriBuilder.Query = "video=0&audio=0";

@@ -69,6 +69,7 @@ namespace AxisMetadataMonitor.UI
             }
 
             this.elementsListBox.Items.Clear();
+            this.propertyGrid.SelectedObject = null;
             this.mediaParser.BeginConnection(address);
         }
 
@@ -137,12 +138,19 @@ namespace AxisMetadataMonitor.UI
 
         private void videoButton_Click(object sender, EventArgs e)
         {
+            Uri templateUri;
+            if (!Uri.TryCreate(this.uriComboBox.Text, UriKind.Absolute, out templateUri))
+            {
+                this.statusLabel.Text = "Error: Invalid Capture URI";
+                return;
+            }
+
             if (this.videoWindow == null)
             {
                 this.videoWindow = new VideoWindow();
             }
 
-            this.videoWindow.TemplateUri = new Uri(this.uriComboBox.Text);
+            this.videoWindow.TemplateUri = templateUri;
             this.videoWindow.Show(this);
         }
 
