@@ -36,6 +36,8 @@ public class MonitorTests
     [Fact]
     public void ParserRunsAndDeliversSamplesUntilAborted()
     {
+        // The worker's reports reach the parser in order on a forms thread, as in the program.
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         using (var parser = new MediaParser())
         {
             var samples = new List<string>();
@@ -59,6 +61,7 @@ public class MonitorTests
     [InlineData("rtsp://no-such-host.invalid/axis-media/media.amp?event=on", "Capture error:\r\nA network error occurred.")]
     public void FailedConnectionEndsInErrorWithItsMessage(string address, string message)
     {
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         using (var parser = new MediaParser())
         {
             parser.BeginConnection(address);
