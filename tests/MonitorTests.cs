@@ -53,6 +53,15 @@ public class MonitorTests
             Thread.Sleep(1500);
             Assert.Equal(count, samples.Count);
         }
+
+        // Disposed while it still connects, the parser aborts the attempt, so no sample follows.
+        int late = 0;
+        var disposed = new MediaParser();
+        disposed.OnMetaSample += (startTime, metaData) => Interlocked.Increment(ref late);
+        disposed.BeginConnection(eventAddress);
+        disposed.Dispose();
+        Thread.Sleep(1500);
+        Assert.Equal(0, late);
     }
 
     [Theory]
@@ -91,6 +100,11 @@ public class MonitorTests
             Find<CheckBox>(helper, "ptzCheckBox").Checked = true;
             Find<CheckBox>(helper, "analyticsCheckBox").Checked = true;
             Assert.Equal(eventAddress + "&ptz=all&analytics=polygon", helper.CurrentUri);
+
+            // An address that fails to parse leaves the boxes ticked; a host typed then keeps their kinds.
+            helper.CurrentUri = "not an address";
+            host.Text = "camera";
+            Assert.Equal("rtsp://camera/axis-media/media.amp?video=0&audio=0&event=on&ptz=all&analytics=polygon", helper.CurrentUri);
         }
     }
 

@@ -2,6 +2,7 @@ using AxisMediaParserLib;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 using XML = System.Xml;
 
@@ -10,6 +11,11 @@ namespace AxisMetadataMonitor
     class MediaParser : IDisposable
     {
         private BackgroundWorker connectionWorker = null;
+        /// <summary>
+        /// Held by the worker while it calls the parser, so that Dispose releases the parser only
+        /// once the worker has stopped calling it.
+        /// </summary>
+        private object workerLock = new object();
 
         private AxisMediaParser mediaParser = null;
         private ParserState state = ParserState.Idle;
@@ -117,6 +123,7 @@ namespace AxisMetadataMonitor
         {
             AxisMediaParser mediaParser = (AxisMediaParser)e.Argument;
 
+            Monitor.Enter(workerLock);
             try
             {
                 if (connectionWorker.CancellationPending)
@@ -174,6 +181,10 @@ namespace AxisMetadataMonitor
                 // exception lands here and is suppressed, and the worker completes as cancelled.
                 if (!e.Cancel)
                     throw new Exception("Error when starting capture engine:\r\n" + ex.Message);
+            }
+            finally
+            {
+                Monitor.Exit(workerLock);
             }
         }
 
@@ -269,16 +280,19 @@ namespace AxisMetadataMonitor
 
         public void Dispose()
         {
-            // Interrupt capture engine
-            if (state == ParserState.Running)
+            // Interrupt capture engine, or the connection attempt that the worker is still making
+            if (state == ParserState.Running || connectionWorker.IsBusy)
                 AbortConnection();
 
             if (mediaParser != null)
             {
-                // Every runtime reference to a COM object is released at once, and the field is
-                // cleared so later calls skip the parser.
-                if (Marshal.IsComObject(mediaParser))
-                    Marshal.FinalReleaseComObject(mediaParser);
+                // Every runtime reference to a COM object is released at once, once the worker has
+                // stopped calling it, and the field is cleared so later calls skip the parser.
+                lock (workerLock)
+                {
+                    if (Marshal.IsComObject(mediaParser))
+                        Marshal.FinalReleaseComObject(mediaParser);
+                }
                 mediaParser = null;
             }
         }

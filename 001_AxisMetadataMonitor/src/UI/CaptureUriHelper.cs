@@ -241,9 +241,11 @@ namespace AxisMetadataMonitor.UI
                 return;
             }
 
+            // With no valid address, the checkbox handler builds the default one with the kinds
+            // that are ticked, so a rebuild drops none of them.
             if (!this.isUriValid)
             {
-                this.CreateNewUri();
+                this.someCheckBox_CheckedChanged(sender, e);
             }
 
             // Invalid text leaves the builder's host unchanged, so the URI keeps the last valid

@@ -91,7 +91,7 @@ namespace AxisMetadataMonitor.UI
                 }
                 else
                 {
-                    query += "&video=1";
+                    query += (query.Length > 0 ? "&" : "?") + "video=1";
                 }
 
                 if (this.useVideoStreamProperties && !query.Contains("resolution="))
@@ -101,7 +101,7 @@ namespace AxisMetadataMonitor.UI
 
                 // The video-only address ignores the template query and explicitly asks for no
                 // metadata.
-                this.videoOnlyUri = this.protocol + value.Host + value.AbsolutePath + "?video=1&audio=0&metadata=0" + VideoWindow.videoStreamProperties;
+                this.videoOnlyUri = this.protocol + value.Host + value.AbsolutePath + "?video=1&audio=0&metadata=0" + (this.useVideoStreamProperties ? VideoWindow.videoStreamProperties : string.Empty);
                 this.videoMetaUri = this.protocol + value.Host + value.AbsolutePath + query;
 
                 // When hidden, VisibleChanged loads the address later instead.
