@@ -83,13 +83,13 @@ namespace LansaLio
             this.m_OnStreamInfoDelegate = null;
         }
 
-        public void OnError(int eventCode, string eventMessage)
+        public void OnError(int theErrorCode, string theErrorInfo)
         {
             // Each handler call runs in full on the thread that raised the event, and an exception
             // thrown by a handler passes back out of this method to that caller.
             if (this.m_OnErrorDelegate != null)
             {
-                this.m_OnErrorDelegate(eventCode, eventMessage);
+                this.m_OnErrorDelegate(theErrorCode, theErrorInfo);
             }
         }
 
@@ -101,142 +101,142 @@ namespace LansaLio
             }
         }
 
-        public void OnClick(int WindowNumber, int windowlessObject)
+        public void OnClick(int x, int y)
         {
             if (this.m_OnClickDelegate != null)
             {
-                this.m_OnClickDelegate(WindowNumber, windowlessObject);
+                this.m_OnClickDelegate(x, y);
             }
         }
 
-        public void OnDoubleClick(int WindowNumber, int xPos, int yPos, int windowlessObject)
+        public void OnDoubleClick(int nButton, int nShiftState, int fX, int fY)
         {
             if (this.m_OnDoubleClickDelegate != null)
             {
-                this.m_OnDoubleClickDelegate(WindowNumber, xPos, yPos, windowlessObject);
+                this.m_OnDoubleClickDelegate(nButton, nShiftState, fX, fY);
             }
         }
 
-        public void OnMouseDown(int WindowNumber, int xPos, int yPos, int buttonpressed)
+        public void OnMouseDown(int nButton, int nShiftState, int fX, int fY)
         {
             if (this.m_OnMouseDownDelegate != null)
             {
-                this.m_OnMouseDownDelegate(WindowNumber, xPos, yPos, buttonpressed);
+                this.m_OnMouseDownDelegate(nButton, nShiftState, fX, fY);
             }
         }
 
-        public void OnMouseUp(int WindowNumber, int xPos, int yPos, int button)
+        public void OnMouseUp(int nButton, int nShiftState, int fX, int fY)
         {
             if (this.m_OnMouseUpDelegate != null)
             {
-                this.m_OnMouseUpDelegate(WindowNumber, xPos, yPos, button);
+                this.m_OnMouseUpDelegate(nButton, nShiftState, fX, fY);
             }
         }
 
-        public void OnMouseMove(int WindowNumber, int xPos, int yPos, int button)
+        public void OnMouseMove(int nButton, int nShiftState, int fX, int fY)
         {
             if (this.m_OnMouseMoveDelegate != null)
             {
-                this.m_OnMouseMoveDelegate(WindowNumber, xPos, yPos, button);
+                this.m_OnMouseMoveDelegate(nButton, nShiftState, fX, fY);
             }
         }
 
-        public void OnStatusChange(int oldStatus, int newStatus)
+        public void OnStatusChange(int theNewStatus, int theOldStatus)
         {
             if (this.m_OnStatusChangeDelegate != null)
             {
-                this.m_OnStatusChangeDelegate(oldStatus, newStatus);
+                this.m_OnStatusChangeDelegate(theNewStatus, theOldStatus);
             }
         }
 
-        public void OnJoyDown(int buttonpressed)
+        public void OnJoyDown(int nButton)
         {
             if (this.m_OnJoyDownDelegate != null)
             {
-                this.m_OnJoyDownDelegate(buttonpressed);
+                this.m_OnJoyDownDelegate(nButton);
             }
         }
 
-        public void OnJoyUp(int buttonpressed)
+        public void OnJoyUp(int nButton)
         {
             if (this.m_OnJoyUpDelegate != null)
             {
-                this.m_OnJoyUpDelegate(buttonpressed);
+                this.m_OnJoyUpDelegate(nButton);
             }
         }
 
-        public void OnMouseWheel(int wheelDelta, int xPos, int yPos, int buttonpressed)
+        public void OnMouseWheel(int nShiftState, int delta, int fX, int fY)
         {
             if (this.m_OnMouseWheelDelegate != null)
             {
-                this.m_OnMouseWheelDelegate(wheelDelta, xPos, yPos, buttonpressed);
+                this.m_OnMouseWheelDelegate(nShiftState, delta, fX, fY);
             }
         }
 
         /// <summary>
-        /// The arguments, including increasing as a short, pass to the handler unchanged.
+        /// The arguments, including theID as a short, pass to the handler unchanged.
         /// </summary>
-        public void OnUserWindowChanged(short increasing, int windowNo, int x, int y, int width, int height, bool videoEnabled)
+        public void OnUserWindowChanged(short theID, int theXPos, int theYPos, int theWidth, int theHeight, int theState, bool isForced)
         {
             if (this.m_OnUserWindowChangedDelegate != null)
             {
-                this.m_OnUserWindowChangedDelegate(increasing, windowNo, x, y, width, height, videoEnabled);
+                this.m_OnUserWindowChangedDelegate(theID, theXPos, theYPos, theWidth, theHeight, theState, isForced);
             }
         }
 
-        public void OnUserObjectChanged(int type, int id, string desc, string address, int x, int y, int width, int height, bool visible)
+        public void OnUserObjectChanged(int theID, int theType, string theData, string theName, int theColor1, int theColor2, int theFlags, int theState, bool isForced)
         {
             if (this.m_OnUserObjectChangedDelegate != null)
             {
-                this.m_OnUserObjectChangedDelegate(type, id, desc, address, x, y, width, height, visible);
+                this.m_OnUserObjectChangedDelegate(theID, theType, theData, theName, theColor1, theColor2, theFlags, theState, isForced);
             }
         }
 
-        public void OnKeyDown(uint keycode, int modifiers, ref bool block)
+        public void OnKeyDown(uint keyCode, int flags, ref bool handled)
         {
             if (this.m_OnKeyDownDelegate != null)
             {
                 // The handler's out value is written back through ref, so a handler that sets
-                // block to true reports the key press as blocked to the caller. With no handler
-                // attached, block keeps whatever value the caller passed in.
-                this.m_OnKeyDownDelegate(keycode, modifiers, out block);
+                // handled to true reports the key press as blocked to the caller. With no handler
+                // attached, handled keeps whatever value the caller passed in.
+                this.m_OnKeyDownDelegate(keyCode, flags, out handled);
             }
         }
 
-        public void OnKeyUp(uint keycode, int modifiers, ref bool block)
+        public void OnKeyUp(uint keyCode, int flags, ref bool handled)
         {
             if (this.m_OnKeyUpDelegate != null)
             {
-                // As in OnKeyDown, block returns to the caller the handler's out value, and stays
+                // As in OnKeyDown, handled returns to the caller the handler's out value, and stays
                 // unchanged if no handler is attached.
-                this.m_OnKeyUpDelegate(keycode, modifiers, out block);
+                this.m_OnKeyUpDelegate(keyCode, flags, out handled);
             }
         }
 
-        public void OnNewVideoSize(int width, int height)
+        public void OnNewVideoSize(int theWidth, int theHeight)
         {
             if (this.m_OnNewVideoSizeDelegate != null)
             {
-                this.m_OnNewVideoSizeDelegate(width, height);
+                this.m_OnNewVideoSizeDelegate(theWidth, theHeight);
             }
         }
 
-        public void OnEndOfStream(int ContainerNumber)
+        public void OnEndOfStream(int theFlags)
         {
             if (this.m_OnEndOfStreamDelegate != null)
             {
-                this.m_OnEndOfStreamDelegate(ContainerNumber);
+                this.m_OnEndOfStreamDelegate(theFlags);
             }
         }
 
         /// <summary>
         /// The three long values pass to the handler unchanged, with no conversion or range check.
         /// </summary>
-        public void OnStreamInfo(long ChannelMask, long PhysicalBytesPerSec, long LogicalBytesPerSec)
+        public void OnStreamInfo(long theTimestamp, long theHoldTime, long theRenderMargin)
         {
             if (this.m_OnStreamInfoDelegate != null)
             {
-                this.m_OnStreamInfoDelegate(ChannelMask, PhysicalBytesPerSec, LogicalBytesPerSec);
+                this.m_OnStreamInfoDelegate(theTimestamp, theHoldTime, theRenderMargin);
             }
         }
     }
