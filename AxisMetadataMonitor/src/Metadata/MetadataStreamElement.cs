@@ -168,7 +168,7 @@ namespace AxisMetadataMonitor.Metadata
         /// </summary>
         public object Clone()
         {
-            return this.MemberwiseClone() as MetadataStreamElement;
+            return this.MemberwiseClone();
         }
     }
 }
