@@ -153,7 +153,7 @@ namespace AxisMetadataMonitor
                 else
                     throw new Exception("Current configuration or device does not provide metadata support.");
 
-                    if (connectionWorker.CancellationPending)
+                if (connectionWorker.CancellationPending)
                 {
                     e.Cancel = true;
                     throw new Exception("Connection aborted");
@@ -258,7 +258,7 @@ namespace AxisMetadataMonitor
                 case unchecked((int)0x80040208): s += "The requested stream could not be started due to service not available in server."; break;
 
                 // Unlisted codes are shown as eight hex digits, for example -2147220477 becomes
-                // 0x80040203.
+                // 0x80040403.
                 default: s += string.Format("Unknown error code: 0x{0:X8}", ErrorCode); break;
             }
 
